@@ -25,8 +25,8 @@ namespace WebServiceStandIn
 		private int nLastContactID;
 
 		/// <summary>
-		/// Starts listening on the prefix, e.g. http://127.0.0.1:8321/; requests are answered on
-		/// a background thread until Stop.
+		/// Listens on the prefix, e.g. http://127.0.0.1:8321/; Main answers on its own thread,
+		/// Start on a background thread until Stop.
 		/// </summary>
 		public Server(string szPrefix)
 		{
