@@ -11,7 +11,7 @@ namespace NetClient
 		{
 			szCommandArgs = System.Environment.GetCommandLineArgs();
 
-			for (int i = 0; i < szCommandArgs.Length; ++i)
+			for (int i = 0; i < szCommandArgs.Length - 1; ++i)
 			{
 				switch (szCommandArgs[i])
 				{
@@ -20,7 +20,7 @@ namespace NetClient
 					case "-L":
 					case "/L":
 						// Every value switch reads the following argument, so a switch given last
-						// on the line throws IndexOutOfRangeException.
+						// on the line has no value and is ignored.
 						szLockingCode = szCommandArgs[i + 1];
 						// A trailing dash is always appended, so "ABC" and "ABC-" give the same
 						// code.
@@ -105,10 +105,9 @@ namespace NetClient
 					case "-B":
 					case "/B":
 						{
-							// Convert.ToInt32 throws on non-numeric text; values outside 0 to 2
-							// leave the behaviour unchanged.
-							int behaviour = System.Convert.ToInt32(szCommandArgs[i + 1]);
-							if(behaviour >= 0 && behaviour <= 2)
+							// Non-numeric text and values outside 0 to 2 leave the behaviour unchanged.
+							int behaviour;
+							if(int.TryParse(szCommandArgs[i + 1], out behaviour) && behaviour >= 0 && behaviour <= 2)
 							{
 								applBehaviour = (eBehaviour)behaviour;
 							}
