@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.Windows.Forms;
 using System.Xml;
 
 namespace NetClient
@@ -31,13 +29,13 @@ namespace NetClient
             string szError = String.Empty;
 
             //see if we have any errors to process
-            XmlNode objNode = objResult.SelectSingleNode(string.Format("root/{0}", "ErrorCode"));
+            XmlNode objErrorCode = objResult.SelectSingleNode("root/ErrorCode");
             // int.Parse throws on empty or non-numeric text. Any parsed integer casts to the enum,
             // so codes without a named case go to the default branch.
-            iResult = (Defines.WebServiceError)int.Parse(objNode.InnerText);
+            iResult = (Defines.WebServiceError)int.Parse(objErrorCode.InnerText);
 
-            XmlNode objNode2 = objResult.SelectSingleNode(string.Format("root/{0}", "ErrorString"));
-            szError = objNode2.InnerText;
+            XmlNode objErrorString = objResult.SelectSingleNode("root/ErrorString");
+            szError = objErrorString.InnerText;
 
             string sTmpMsg = String.Empty;
 
