@@ -213,7 +213,7 @@ namespace NetClient
 				// A "-w" option takes precedence over the config file.
 				if( szWebServiceURL == string.Empty )
 				{
-					System.Xml.XmlNode webServiceURL	= xmlDocument.SelectSingleNode(string.Format("configuration/{0}", "WebServiceURL"));
+					System.Xml.XmlNode webServiceURL	= xmlDocument.SelectSingleNode("configuration/WebServiceURL");
 					// A missing WebServiceURL node gives null and throws here; the catch below
 					// then leaves the URL empty for the fallback.
 					szWebServiceURL						= webServiceURL.InnerText.Trim();
@@ -282,7 +282,7 @@ namespace NetClient
 			{
 				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB", false);
 				// A failed parse leaves zero, so bad or empty release text reads as release 0.
-				decimal.TryParse(szRelease.ToString(), out nRelease);
+				decimal.TryParse(szRelease, out nRelease);
 			}
 			catch{}
 			finally
